@@ -113,6 +113,7 @@ public class Joystick : MonoBehaviour {
 			{
 				if(target_PS == PlayerState.Play)
 				{
+					Keyboard_Input();
 					if(Controlling)
 					{
 						Touch_Input();

@@ -267,6 +267,7 @@ public class Lobby_Manager : MonoBehaviour {
 				case 14 : 
 					SoundManager.me.Click();
 					PlayerData.Selected_Skill[me.Select_Slot] = select_skill_number;
+					PlayerData.Save_Skill();
 					me.SelectSkill_Update();
 					UI_Number = 10;
 					break;

@@ -1,0 +1,208 @@
+using UnityEngine;
+
+/// <summary>
+/// The swordsman. Joystick moves him while PS is Play; under auto-play he walks to the nearest
+/// enemy and attacks it himself. The animator sits on the sprite child, whose x scale (±2) mirrors
+/// him.
+/// </summary>
+public class Player : MonoBehaviour {
+
+	public static Player me;
+	public Animator animator;
+	public PlayerState PS;
+	public CH_Direction direction = CH_Direction.Right;
+
+	public GameObject Malpung;
+	public GameObject Malpung_Exmark;
+	public GameObject Clear_Particle;
+	public GameObject Shield_Particle;
+	public GameObject Bless_EF;
+
+	public Camera UI_Camera;
+	public Camera MainCamera;
+
+	public Enemy Follow_Target_Slime;
+	public float move_Speed;
+	public float attack_Range = 1.5f;
+	public float pickup_Range = 0.5f;
+
+	float attack_Wait;
+
+	void Awake()
+	{
+		me = this;
+	}
+
+	void Start()
+	{
+		move_Speed = Now_Data.me.Player_move_Speed;
+	}
+
+	void Update()
+	{
+		// The lobby has no PlayManager: the hero only stands there.
+		if(PlayManager.me == null)	return;
+
+		if(PS == PlayerState.Normal && (PlayManager.me.GS == GameState.Play || PlayManager.me.GS == GameState.Tutorial))
+		{
+			PS = PlayerState.Play;
+		}
+		if(PlayManager.me.GS == GameState.Play)
+		{
+			if(Now_Data.me.Auto)	Auto_Play();
+			Pick_Items();
+		}
+	}
+
+	// Walks to the target, faces it and attacks it every Player_attack_delay once in reach.
+	void Auto_Play()
+	{
+		if(Follow_Target_Slime == null || !Follow_Target_Slime.gameObject.active || Follow_Target_Slime.ES == EnemyState.Die)
+		{
+			Finding();
+		}
+		attack_Wait -= Time.deltaTime;
+		if(Follow_Target_Slime == null)
+		{
+			animator.SetBool("Move", false);
+			return;
+		}
+
+		Vector3 target = Follow_Target_Slime.transform.position;
+		float distance = Flat_Distance(transform.position, target);
+		LookatTarget(Follow_Target_Slime.transform);
+		if(distance > attack_Range * 0.5f)
+		{
+			float speed = move_Speed;
+			if(Now_Data.me.Fast)	speed *= 2;
+			// z follows y at half scale, as Joystick places a walking hero.
+			transform.position = Vector3.MoveTowards(transform.position, new Vector3(target.x, target.y, target.y * 0.5f), speed * Time.deltaTime);
+			animator.SetBool("Move", true);
+		}
+		else
+		{
+			animator.SetBool("Move", false);
+		}
+		if(distance <= attack_Range && attack_Wait <= 0)
+		{
+			attack_Wait = Now_Data.me.Player_attack_delay;
+			Attack_Setting();
+		}
+	}
+
+	/// <summary>
+	/// Follow_Target_Slime becomes the nearest living, active enemy (slime, boss or crazy player),
+	/// or null.
+	/// </summary>
+	public void Finding()
+	{
+		Follow_Target_Slime = null;
+		float nearest = Mathf.Infinity;
+		Find_In(Now_Data.me.Slimes, ref nearest);
+		Find_In(Now_Data.me.Boss_Slimes, ref nearest);
+		Find_In(Now_Data.me.Crazy_Players, ref nearest);
+	}
+
+	void Find_In(Enemy[] enemies, ref float nearest)
+	{
+		for(int i = 0; i < enemies.Length; i++)
+		{
+			if(enemies[i].gameObject.active && enemies[i].ES != EnemyState.Die)
+			{
+				float distance = Flat_Distance(transform.position, enemies[i].transform.position);
+				if(distance < nearest)
+				{
+					nearest = distance;
+					Follow_Target_Slime = enemies[i];
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// One swing: every living enemy within attack_Range on the side he faces takes
+	/// Player_attack_DMG, doubled under Attack_Double and again on a critical.
+	/// </summary>
+	public void Attack_Setting()
+	{
+		if(PlayManager.me.GS != GameState.Play || Now_Data.me.Player_hp <= 0)	return;
+
+		animator.SetTrigger("Attack_A");
+		SoundManager.me.Attack_A();
+		Now_Data.Make_OBJ(Now_Data.me.effect_Attack, ref Now_Data.effect_Attack_Number, transform.position);
+		Hit_In(Now_Data.me.Slimes);
+		Hit_In(Now_Data.me.Boss_Slimes);
+		Hit_In(Now_Data.me.Crazy_Players);
+	}
+
+	void Hit_In(Enemy[] enemies)
+	{
+		for(int i = 0; i < enemies.Length; i++)
+		{
+			Enemy enemy = enemies[i];
+			if(!enemy.gameObject.active || enemy.ES == EnemyState.Die)	continue;
+
+			Vector3 position = enemy.transform.position;
+			bool in_Front = direction == CH_Direction.Right ? position.x >= transform.position.x : position.x <= transform.position.x;
+			if(in_Front && Flat_Distance(transform.position, position) <= attack_Range)
+			{
+				float damage = Now_Data.me.Player_attack_DMG;
+				if(Now_Data.me.Attack_Double)	damage *= 2;
+				if(Random.Range(0f, 100f) < Now_Data.me.Player_Critic_Per)	damage *= 2;
+				PlayerData.All_DMG += damage;
+				enemy.Hit(damage);
+			}
+		}
+	}
+
+	// A dropped item within pickup_Range starts its buff through ItemGet.
+	void Pick_Items()
+	{
+		for(int k = 0; k < Now_Data.me.Items.Length; k++)
+		{
+			GameObject item = Now_Data.me.Items[k];
+			if(item.active && Flat_Distance(transform.position, item.transform.position) <= pickup_Range)
+			{
+				item.SetActive(false);
+				PlayManager.me.ItemGet(k);
+			}
+		}
+	}
+
+	public void Heal(float amount)
+	{
+		Now_Data.me.Player_hp = Mathf.Min(Now_Data.me.Player_hp + amount, Now_Data.me.Player_max_hp);
+	}
+
+	/// <summary>
+	/// The end of a skill's timed effect. Skill 0 shares Fast with the speed item (Buff_Checker[5]),
+	/// so Fast stays while that item still runs.
+	/// </summary>
+	public void Skill_Finish(int number)
+	{
+		if(number == 0 && !PlayManager.me.Buff_Checker[5])
+		{
+			Now_Data.me.Fast = false;
+		}
+	}
+
+	public void LookatTarget(Transform target)
+	{
+		if(target.position.x < transform.position.x)
+		{
+			direction = CH_Direction.Left;
+			animator.transform.localScale = new Vector3(-2, 2, 1);
+		}
+		else
+		{
+			direction = CH_Direction.Right;
+			animator.transform.localScale = new Vector3(2, 2, 1);
+		}
+	}
+
+	// Distance on the floor plane; z only orders the sprites.
+	static float Flat_Distance(Vector3 a, Vector3 b)
+	{
+		return new Vector3(a.x - b.x, a.y - b.y, 0).magnitude;
+	}
+}

@@ -1,0 +1,28 @@
+// Stand-in for Unity Ads (UnityEngine.Advertisements): an ad is ready only after Initialize, and
+// showing one only says so on the console. No ad network is reached.
+namespace UnityEngine.Advertisements
+{
+	public class ShowOptions
+	{
+	}
+
+	public static class Advertisement
+	{
+		internal static bool initialized;
+
+		public static void Initialize(string appId, bool testMode = false)
+		{
+			initialized = true;
+		}
+
+		public static bool isReady(string zoneId = null)
+		{
+			return initialized;
+		}
+
+		public static void Show(string zoneId = null, ShowOptions options = null)
+		{
+			Debug.Log("Advertisement: Show");
+		}
+	}
+}

@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts a fresh program: an empty world, its own PlayerPrefs file, and the start's
+/// scenes. Tests drive it with the start's own commands.
+/// </summary>
+public abstract class Game : IDisposable
+{
+	protected Game()
+	{
+		Engine.Reset();
+		Scenes.Register();
+		PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+		PlayerPrefs.Reload();
+		PlayerData.InApp_count = 0;
+		PlayerData.CurrentStage = 1;
+		PlayerData.GoldBonus1F = false;
+		UnityEngine.Random.InitState(7);
+	}
+
+	/// <summary>Runs the start's commands, one a line, and returns what they printed.</summary>
+	protected static string Run(params string[] commands)
+	{
+		StringWriter output = new StringWriter();
+		foreach (string c in commands) Program.Command(c, output);
+		return output.ToString();
+	}
+
+	/// <summary>A player who has played before: saved data with FirstPlay set.</summary>
+	protected static void Played()
+	{
+		PlayerData.Load();
+		PlayerData.FirstPlay = 1;
+		PlayerData.Save();
+		PlayerPrefs.Flush();
+	}
+
+	public void Dispose()
+	{
+		File.Delete(PlayerPrefs.Path);
+	}
+}

@@ -173,10 +173,6 @@ namespace UnityEngine
 			foreach (Coroutine c in Engine.coroutines)
 				if (c.owner == this && c.name == methodName) c.stopped = true;
 		}
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.stopped = true;
-		}
 	}
 
 	/// <summary>

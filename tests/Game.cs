@@ -42,6 +42,7 @@ public abstract class Game : IDisposable
 
 	public void Dispose()
 	{
+		PlayerPrefs.Reload();
 		File.Delete(PlayerPrefs.Path);
 	}
 }

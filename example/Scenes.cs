@@ -193,6 +193,7 @@ public static class Scenes
 		Show(m, "Basic_UI", "Ready_UI", "main_UI", "Player_Panel");
 		m.Ready_UI.transform.localPosition = new Vector3(1000, 0, 0);
 		Under(m, "Player_Panel", "popup_PowerUpgrade[0]", "popup_PowerUpgrade[1]", "popup_HpUpgrade[0]", "popup_HpUpgrade[1]", "popup_CriticUpgrade[0]", "popup_CriticUpgrade[1]");
+		m.popup_NewSkill.gameObject.SetActive(false);
 		Under(m, "popup_RealBuy", "label_Crystal_Option", "label_Gold_Option");
 		Under(m, "panel_Firt_tip_A", "panel_Firt_tip_Button", "panel_Firt_tip_Button_A", "panel_Firt_tip_Button_B", "panel_Firt_tip_Button_C");
 		Show(m, "panel_Firt_tip_Button");

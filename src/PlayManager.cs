@@ -590,7 +590,7 @@ public class PlayManager : MonoBehaviour
         }
         else if (BossStage)
         {
-            StartCoroutine("Boss_Setting");
+            StartCoroutine(SpecialStage ? "Crazy_Player_Setting" : "Boss_Setting");
         }
         else
         {
@@ -1564,6 +1564,7 @@ public class PlayManager : MonoBehaviour
         SoundManager.me.Click_2();
         Boss_Panel.gameObject.SetActive(false);
         panel_Start.SetActive(true);
+        GS = GameState.Ready;
     }
 
     public void Event_Clear()

@@ -270,7 +270,11 @@ namespace UnityEngine
 		/// <summary>Empties the world and the engine's state (for the tests).</summary>
 		public static void Reset()
 		{
-			foreach (GameObject o in objects.ToList()) o.destroyed = true;
+			foreach (GameObject o in objects.ToList())
+			{
+				o.destroyed = true;
+				foreach (Component c in o.components) c.destroyed = true;
+			}
 			objects.Clear();
 			behaviours.Clear();
 			coroutines.Clear();

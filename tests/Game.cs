@@ -18,6 +18,7 @@ public abstract class Game : IDisposable
 		PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 		PlayerPrefs.Reload();
 		PlayerData.InApp_count = 0;
+		PlayerData.Item_Having[9] = 0;
 		PlayerData.CurrentStage = 1;
 		PlayerData.GoldBonus1F = false;
 		UnityEngine.Random.InitState(7);

@@ -124,7 +124,7 @@ public static class Scenes
 
 	static void Sound()
 	{
-		SoundManager s = Add<SoundManager>("SoundManager");
+		Add<SoundManager>("SoundManager");
 	}
 
 	static Now_Data Data(bool play)
@@ -306,7 +306,6 @@ public static class Scenes
 		Fill(m, new Dictionary<string, int> {
 			{ "Item_Get_Effect", 7 }, { "Item_Fin_Effect", 7 }, { "Potion_image", 3 }, { "Buff_Time", 7 }, { "Buff_Checker", 7 },
 			{ "Skill_Time", 12 }, { "Skill_Checker", 12 }, { "Background", 3 } });
-		if (!m.Demo) m.Lobby_Icon = null;
 		Show(m, "skill_button", "potion_button");
 		foreach (GameObject b in m.Background) b.SetActive(true);
 		if (m.Demo) Show(m, "First_Screen");

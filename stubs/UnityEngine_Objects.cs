@@ -186,7 +186,7 @@ namespace UnityEngine
 		public static Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 		public static string SceneName = "";
 		public static bool QuitRequested;
-		public static int FrameCount;
+		internal static int FrameCount;
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Behaviour> behaviours = new List<Behaviour>();
@@ -290,7 +290,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls action after that much game time (an animation event, say).</summary>
-		public static void After(float seconds, Action action)
+		internal static void After(float seconds, Action action)
 		{
 			timers.Add(new KeyValuePair<float, Action>(Time.time + seconds, action));
 		}

@@ -61,7 +61,6 @@ namespace UnityEngine
 		public const float Infinity = float.PositiveInfinity;
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp(t, 0, 1); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 	}
@@ -290,11 +289,10 @@ namespace UnityEngine
 		public RuntimeAnimatorController runtimeAnimatorController;
 		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public List<string> triggers = new List<string>();
-		public string state = "";
 
 		public void SetBool(string name, bool value) { bools[name] = value; }
 		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
-		public void CrossFade(string stateName, float time) { state = stateName; }
+		public void CrossFade(string stateName, float time) { }
 		public void SetTrigger(string name)
 		{
 			triggers.Add(name);
@@ -310,14 +308,13 @@ namespace UnityEngine
 
 	public class AudioClip : Object { }
 
-	/// <summary>No sound device: it remembers what it plays.</summary>
+	/// <summary>No sound device: it only knows whether it plays.</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public bool loop, mute, isPlaying;
-		public AudioClip lastOneShot;
 		public void Play() { isPlaying = clip != null; }
-		public void PlayOneShot(AudioClip shot) { lastOneShot = shot; }
+		public void PlayOneShot(AudioClip shot) { }
 	}
 
 	public class WaitForSeconds

@@ -188,16 +188,15 @@ public class Player : MonoBehaviour {
 
 	public void LookatTarget(Transform target)
 	{
-		if(target.position.x < transform.position.x)
-		{
-			direction = CH_Direction.Left;
-			animator.transform.localScale = new Vector3(-2, 2, 1);
-		}
-		else
-		{
-			direction = CH_Direction.Right;
-			animator.transform.localScale = new Vector3(2, 2, 1);
-		}
+		direction = Look(transform, animator, target);
+	}
+
+	// Turns a hero's sprite (the ±2 x scale, as Joystick does) toward the target; both heroes use it.
+	public static CH_Direction Look(Transform hero, Animator sprite, Transform target)
+	{
+		bool left = target.position.x < hero.position.x;
+		sprite.transform.localScale = new Vector3(left ? -2 : 2, 2, 1);
+		return left ? CH_Direction.Left : CH_Direction.Right;
 	}
 
 	// Distance on the floor plane; z only orders the sprites.

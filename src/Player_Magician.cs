@@ -46,15 +46,6 @@ public class Player_Magician : MonoBehaviour {
 
 	public void LookatTarget(Transform target)
 	{
-		if(target.position.x < transform.position.x)
-		{
-			direction = CH_Direction.Left;
-			animator.transform.localScale = new Vector3(-2, 2, 1);
-		}
-		else
-		{
-			direction = CH_Direction.Right;
-			animator.transform.localScale = new Vector3(2, 2, 1);
-		}
+		direction = Player.Look(transform, animator, target);
 	}
 }

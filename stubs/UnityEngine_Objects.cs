@@ -96,10 +96,8 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } }
 		/// <summary>The old alias of its object's active state.</summary>
 		public bool active { get { return gameObject.activeInHierarchy; } }
-		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 	}
 
 	public class Transform : Component

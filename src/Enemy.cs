@@ -62,9 +62,7 @@ public class Enemy : MonoBehaviour {
 
 	bool In_Reach(Transform hero)
 	{
-		Vector3 a = transform.position;
-		Vector3 b = hero.position;
-		return new Vector3(a.x - b.x, a.y - b.y, 0).magnitude <= attack_Range;
+		return Player.Flat_Distance(transform.position, hero.position) <= attack_Range;
 	}
 
 	/// <summary>

@@ -200,7 +200,7 @@ public class Player : MonoBehaviour {
 	}
 
 	// Distance on the floor plane; z only orders the sprites.
-	static float Flat_Distance(Vector3 a, Vector3 b)
+	public static float Flat_Distance(Vector3 a, Vector3 b)
 	{
 		return new Vector3(a.x - b.x, a.y - b.y, 0).magnitude;
 	}

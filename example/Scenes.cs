@@ -14,7 +14,7 @@ public static class Scenes
 {
 	public static void Register()
 	{
-		Engine.Scenes["00_Dalnenia_Title"] = () => Loader("Title");
+		Engine.Scenes["00_Dalnenia_Title"] = () => Loader("Lobby");
 		Engine.Scenes["Play_Loading"] = () => Loader("MainPlay");
 		Engine.Scenes["Lobby"] = Lobby;
 		Engine.Scenes["MainPlay"] = () => Play(false, false, false);
@@ -152,8 +152,13 @@ public static class Scenes
 		Fill(d, sizes);
 		foreach (GameObject g in d.mp_Particle) g.AddComponent<GettingEffect>();
 		foreach (GameObject g in d.effect_FireBall) g.AddComponent<FireBall>();
+		RuntimeAnimatorController effect = new RuntimeAnimatorController { name = "effect" };
+		effect.events.Add(("", 0.5f, "Deactive"));
 		foreach (GameObject g in d.effect_Hitted.Concat(d.effect_Die).Concat(d.effect_Attack).Concat(d.effect_Upgrade).Concat(d.effect_Change))
+		{
 			g.AddComponent<Deativation>();
+			g.AddComponent<Animator>().runtimeAnimatorController = effect;
+		}
 		return d;
 	}
 

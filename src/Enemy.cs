@@ -21,13 +21,14 @@ public class Enemy : MonoBehaviour {
 	public float attack_Range = 0.8f;
 
 	/// <summary>
-	/// Make_OBJ re-enables a pooled enemy: alive again, with the looks of its Slime_Number and the
-	/// HP of the floor. Crazy players keep the controller the scene gave them.
+	/// Make_OBJ re-enables a pooled enemy: alive again, with the looks of its Slime_Number (a crazy
+	/// kind, 7 to 9, walks crazy) and the HP of the floor. Crazy players keep the controller the
+	/// scene gave them.
 	/// </summary>
 	void OnEnable()
 	{
 		ES = EnemyState.Move;
-		Crazy = false;
+		Crazy = !Boss && Slime_Number >= 7;
 		HP = Boss ? GameData.Boss_HP(Now_Data.me.stage_LV) : GameData.Slime_HP(Now_Data.me.stage_LV);
 		if(!CrazyPlayer)	animator.runtimeAnimatorController = Controller();
 	}
@@ -118,7 +119,8 @@ public class Enemy : MonoBehaviour {
 
 	/// <summary>
 	/// Counts the kill, pays its gold, sends an mp particle to the wizard (GettingEffect.Exit on
-	/// arrival), may drop an item, and for a boss or the last crazy player clears the floor.
+	/// arrival), may drop an item, and for a boss or the last crazy player clears the floor; a
+	/// slime leaves room on its floor for another.
 	/// </summary>
 	public void Die()
 	{
@@ -166,6 +168,7 @@ public class Enemy : MonoBehaviour {
 			}
 			if(last)	PlayManager.me.Clear();
 		}
+		else	PlayManager.me.Stages[stage].slime_count--;
 		gameObject.SetActive(false);
 	}
 

@@ -141,8 +141,8 @@ public class Ground : MonoBehaviour
 	
 	public IEnumerator Making_Slime_A()
 	{
-		// Spawns at points 0, 4, 8 and so on. slime_count is only reset in Making_Start, so once
-		// it reaches max_Slime later rounds just wait.
+		// Spawns at points 0, 4, 8 and so on. slime_count counts the slimes alive (Enemy.Die
+		// lowers it), so a round spawns only while fewer than max_Slime live.
 		for(int count = 0; count < Monster_Regen.Length && slime_count < max_Slime; count++)
 		{
 			if((count + 1) % 4 == 1)

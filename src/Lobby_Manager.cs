@@ -1935,6 +1935,7 @@ public class Lobby_Manager : MonoBehaviour {
 	{
 		SoundManager.me.Warning();
 		popup_NotYet.SetActive(true);
+		UI_Number = 2;
 	}
 	
 	public void Slime_Library_Close()

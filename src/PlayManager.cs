@@ -988,7 +988,7 @@ public class PlayManager : MonoBehaviour
     {
         SoundManager.me.GetCoins();
         PlayerData.Now_Gold += Now_Data.me.Bonus_Coin;
-        label_final_Gold.text = string.Format("{0:N0}", (Now_Data.me.Bonus_Coin + Now_Data.me.get_Coin));
+        label_final_Gold.text = string.Format("{0:N0}", (Now_Data.me.Bonus_Coin + Gold_for_recoding));
         if (PlayerData.Now_Gold >= 100000000)
         {
             PlayerData.Now_Gold_UK = 1;
@@ -1156,7 +1156,8 @@ public class PlayManager : MonoBehaviour
     /// <summary>
     /// Every counter animates in ten steps of one tenth each. Best floor, gold and kills are
     /// updated along the way. Coins and crystals are banked and saved before the end buttons
-    /// appear. Finally End_Possible unlocks Replay, the bonus and rank.
+    /// appear, and the coins zeroed so that leaving banks them no more. Finally End_Possible
+    /// unlocks Replay, the bonus and rank.
     /// </summary>
     public IEnumerator Result()
     {
@@ -1279,6 +1280,7 @@ public class PlayManager : MonoBehaviour
         PlayerData.Now_Crystal += Now_Data.me.Get_Crystal;
         PlayerData.GoldBonus1F = false;
         PlayerData.Save_Fight();
+        Now_Data.me.get_Coin = 0;
 
         yield return new WaitForSeconds(0.2f);
         SoundManager.me.GetCoins();
@@ -1527,9 +1529,9 @@ public class PlayManager : MonoBehaviour
         }
 
         Now_Data.me.stage_LV += 1;
-        // Reaching floor 10000 ends the run with the final sequence instead of setting up another
-        // floor.
-        if (Now_Data.me.stage_LV >= 10000)
+        // Reaching floor 1000 before the first ending, or 10000 after it, ends the run with the
+        // final sequence instead of setting up another floor.
+        if (Now_Data.me.stage_LV >= (PlayerData.Endding == 0 ? 1000 : 10000))
         {
             StartCoroutine("LastStageClear");
         }

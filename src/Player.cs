@@ -49,7 +49,7 @@ public class Player : MonoBehaviour {
 		}
 		if(PlayManager.me.GS == GameState.Play)
 		{
-			if(Now_Data.me.Auto)	Auto_Play();
+			if(Now_Data.me.Auto && !PlayManager.me.Demo)	Auto_Play();
 			Pick_Items();
 		}
 	}

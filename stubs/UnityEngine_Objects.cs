@@ -325,6 +325,11 @@ namespace UnityEngine
 			if (b.enabledSent) return;
 			b.enabledSent = true;
 			if (b is MonoBehaviour m) Send(m, "OnEnable", null);
+			else if (b is Animator a)
+			{
+				a.enables++;
+				a.Play("");
+			}
 		}
 
 		internal static void Disable(Behaviour b)

@@ -93,12 +93,12 @@ namespace UnityEngine
 		public static void DrawSphere(Vector3 center, float radius) { }
 	}
 
-	public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer, LinuxPlayer }
+	public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer }
 
 	public static class Application
 	{
 		/// <summary>This host. Never WindowsEditor.</summary>
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static void LoadLevel(string name) { Engine.RequestLoad(name, false); }
 		public static void LoadLevelAdditiveAsync(string name) { Engine.RequestLoad(name, true); }
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
@@ -278,12 +278,13 @@ namespace UnityEngine
 
 	public class RuntimeAnimatorController : Object
 	{
-		/// <summary>Animation events, as the clips would hold them: after a trigger, each message is
-		/// sent to the animator's object when its time comes.</summary>
+		/// <summary>Animation events, as the clips would hold them: after a trigger (or, for the
+		/// trigger "", the entry clip each time the animator is enabled), each message is sent to
+		/// the animator's object when its time comes.</summary>
 		public List<(string trigger, float time, string message)> events = new List<(string, float, string)>();
 	}
 
-	/// <summary>Remembers the bools and triggers it was given; plays no clip.</summary>
+	/// <summary>Remembers the bools and triggers it was given; draws no clip, but sends its events.</summary>
 	public class Animator : Behaviour
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
@@ -293,15 +294,23 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { bools[name] = value; }
 		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
 		public void CrossFade(string stateName, float time) { }
+		internal int enables;
 		public void SetTrigger(string name)
 		{
 			triggers.Add(name);
+			Play(name);
+		}
+
+		/// <summary>A clip's events, dropped if the controller changes or the animator restarts.</summary>
+		internal void Play(string trigger)
+		{
 			if (runtimeAnimatorController == null) return;
 			RuntimeAnimatorController played = runtimeAnimatorController;
-			foreach (var e in played.events.Where(e => e.trigger == name))
+			int enabled = enables;
+			foreach (var e in played.events.Where(e => e.trigger == trigger))
 				Engine.After(e.time, () =>
 				{
-					if (runtimeAnimatorController == played && gameObject.activeInHierarchy) gameObject.SendMessage(e.message);
+					if (runtimeAnimatorController == played && enables == enabled && gameObject.activeInHierarchy) gameObject.SendMessage(e.message);
 				});
 		}
 	}

@@ -92,7 +92,7 @@ public class LobbyTests : Game
 	}
 
 	[Fact]
-	public void The_item_shop_sells_for_gold_and_item_9_for_crystals_and_shows_owned_items_as_bought()
+	public void The_item_shop_sells_for_gold_and_item_9_for_crystals_and_item_8_for_an_ad_and_shows_owned_items_as_bought()
 	{
 		Lobby(() => { PlayerData.Now_Crystal = 20; PlayerData.Item_Having[9] = 0; });
 		Run("tap Lobby_Manager Item_Panel_Open", "wait 0.6", "tap item_Button[3] OnClick", "wait 0.6");
@@ -106,6 +106,10 @@ public class LobbyTests : Game
 		Run("tap item_Button[2] OnClick", "wait 0.6", "tap item_Button[2] OnClick");
 		Assert.True(On("popup_NO_Gold"));
 		Assert.Equal(0, PlayerData.Item_Having[2]);
+		Run("tap Lobby_Manager Close_NoGold", "tap item_Button[8] OnClick", "wait 0.6");
+		Assert.True(M.item_Button[8].ADlabel.activeSelf);
+		Assert.Contains("Advertisement: Show", Said("tap item_Button[8] OnClick"));
+		Assert.Equal((1, 250), (PlayerPrefs.GetInt("Item_Having_8"), PlayerData.Now_Gold));
 
 		Lobby();
 		Run("tap Lobby_Manager Item_Panel_Open", "wait 0.6", "tap item_Button[3] OnClick", "wait 0.1");
@@ -188,7 +192,7 @@ public class LobbyTests : Game
 		Assert.False(On("panel_Review"));
 		Assert.Equal(9, PlayerPrefs.GetInt("Review_Count"));
 		Lobby(() => PlayerData.Review_Count = 0);
-		Run("tap Lobby_Manager GoToReview", "wait 1.1");
+		Assert.Contains("OpenURL " + PlayerData.Android_Link, Said("tap Lobby_Manager GoToReview", "wait 1.1"));
 		Assert.Equal(1, PlayerData.Review);
 		Assert.False(On("panel_Review"));
 
@@ -231,6 +235,9 @@ public class LobbyTests : Game
 		Run("key Escape");
 		Assert.True(On("panel_Info"));
 		Assert.False(On("panel_Real_Reset"));
+		Run("tap Lobby_Manager Slime_Library_Open", "key Escape");
+		Assert.True(On("panel_Info"));
+		Assert.False(On("popup_NotYet"));
 		Run("key Escape", "tap Lobby_Manager Option_Open");
 		Assert.False(On("panel_Info"));
 		Assert.Equal(5, M.UI_Number);

@@ -47,24 +47,29 @@ public class PlayTests : Game
 	}
 
 	[Fact]
-	public void Time_running_out_warns_at_5_s_then_turns_the_slimes_crazy_and_spawns_crazy_ones()
+	public void Slimes_killed_make_room_for_more_and_time_running_out_warns_then_turns_them_crazy_and_spawns_crazy_ones()
 	{
 		Floor(1);
-		Run("wait 0.5", "tap PlayManager RealStart");
+		Run("wait 0.5", "tap PlayManager RealStart", "wait 12");
+		Ground g = M.Stages[1];
+		Assert.Equal(8, g.slime_count);
+		foreach (Enemy e in D.Slimes.Where(e => e.gameObject.activeSelf).Take(2).ToList()) e.Die();
+		Assert.Equal(6, g.slime_count);
+		Run("wait 3");
+		Assert.Equal(8, D.Slimes.Count(e => e.gameObject.activeSelf));
 		M.PlayTime = 5.5f;
 		Run("wait 0.6");
 		Assert.True(M.Need_Time.activeSelf);
 		Assert.Equal("4.90", M.time_Label.text);
-		Run("wait 4.8");
-		int before = D.Slimes.Count(e => e.gameObject.activeSelf);
-		Run("wait 0.2");
+		Run("wait 5");
 		Assert.Equal("Danger", M.time_Label.text);
-		Assert.True(M.TimeOver && M.TimeOver_Panel.activeSelf && !M.Need_Time.activeSelf && M.Stages[1].CrazyWorking);
+		Assert.True(M.TimeOver && M.TimeOver_Panel.activeSelf && !M.Need_Time.activeSelf && g.CrazyWorking);
 		Run("wait 3");
+		foreach (Enemy e in D.Slimes.Where(e => e.gameObject.activeSelf).Take(3).ToList()) e.Die();
+		Run("wait 2");
 		Enemy[] live = D.Slimes.Where(e => e.gameObject.activeSelf).ToArray();
-		Assert.Equal(before, live.Count(e => e.Crazy));
 		Assert.Equal(8, live.Length);
-		Assert.All(live, e => Assert.Equal(7, e.Slime_Number));
+		Assert.All(live, e => Assert.True(e.Crazy && e.Slime_Number == 7));
 	}
 
 	[Fact]
@@ -188,7 +193,7 @@ public class PlayTests : Game
 	}
 
 	[Fact]
-	public void Every_eighth_run_asks_for_event_B_and_without_an_ad_the_bonus_waits_then_the_prologue_and_the_lobby()
+	public void Every_eighth_run_asks_for_event_B_and_an_ad_pays_the_bonus_then_leaving_banks_nothing_more()
 	{
 		PlayerData.All_Play_Count = 6;
 		PlayerData.Save();
@@ -204,23 +209,29 @@ public class PlayTests : Game
 		Run("tap PlayManager Cancel_Event_B");
 		Assert.Equal(0, PlayerPrefs.GetInt("Event_B"));
 
-		Run("tap PlayManager Get_BonusCoin", "wait 1");
-		Assert.Equal(GameState.End, M.GS);
-		Assert.Equal("100", M.label_BonusGold.text);
 		Assert.Equal(1700, PlayerData.Now_Gold);
-		Run("tap PlayManager Replay", "wait 2");
-		Assert.Equal(GameState.End, M.GS);
+		Assert.Contains("Advertisement: Show", Console_Of("tap PlayManager Get_BonusCoin", "wait 1"));
+		Assert.Equal(GameState.End_Possible, M.GS);
+		Assert.Equal("0", M.label_BonusGold.text);
+		Assert.Equal("300", M.label_final_Gold.text);
+		Assert.Equal(1800, PlayerData.Now_Gold);
 		Assert.Contains("OpenURL https://game.nanoo.so/dungeon999f", Console_Of("tap PlayManager Go_To_Community"));
 
-		Run("tap PlayManager GoToP", "wait 1.6");
+		Run("tap PlayManager GoToVill", "wait 1.6");
+		Assert.Contains("label_Now_Gold: 1,800", Run("screen"));
+
+		Engine.LoadScene("Title");
+		Run("wait 0.1", "tap PlayManager GoToP", "wait 1.6");
 		Assert.Equal("Prolouge", Engine.SceneName);
 		Run("tap PlayManager GoToLobby", "wait 1.6");
 		Assert.Equal("Lobby", Engine.SceneName);
 	}
 
 	[Fact]
-	public void The_title_and_prologue_demos_move_floor_after_floor_and_the_back_key_opens_the_exit_panel()
+	public void The_title_and_prologue_demos_move_floor_after_floor_without_hunting_and_the_back_key_opens_the_exit_panel()
 	{
+		PlayerData.Item_Having[9] = 1;
+		PlayerData.Save_Item();
 		Engine.LoadScene("Title");
 		Run("wait 0.4");
 		Assert.Equal(204, D.stage_LV);
@@ -229,6 +240,7 @@ public class PlayTests : Game
 		Run("wait 2.5");
 		Assert.False(M.First_Screen.activeSelf);
 		Assert.Contains(D.Slimes, e => e.gameObject.activeSelf);
+		Assert.True(D.Auto && M.GS == GameState.Play && Player.me.Follow_Target_Slime == null);
 		Run("wait 4");
 		Assert.Equal(204, D.stage_LV);
 		Run("wait 8");
@@ -254,16 +266,9 @@ public class PlayTests : Game
 	}
 
 	[Fact]
-	public void Clearing_floor_9999_plays_the_last_clear_saves_the_ending_and_loads_the_ending_demo()
+	public void Clearing_floor_999_plays_the_last_clear_saves_the_ending_and_loads_the_ending_demo_and_after_it_999_goes_on()
 	{
-		Floor(9999);
-		Run("wait 0.5", "tap PlayManager RealStart", "wait 1");
-		GameObject mp = D.mp_Particle[0];
-		for (int i = 0; i < 22; i++)
-		{
-			mp.SetActive(true);
-			mp.SendMessage("Exit");
-		}
+		Clear_999();
 		Assert.Equal(GameState.End, M.GS);
 		Run("wait 4.5");
 		Assert.True(M.panel_LastClear.activeSelf);
@@ -279,5 +284,20 @@ public class PlayTests : Game
 		Assert.Equal(288, D.stage_LV);
 		PlayerData.Load();
 		Assert.Equal(1001, PlayerPrefs.GetInt("Best_Stage"));
+
+		Clear_999();
+		Assert.Contains("stage_Label: 1,000F", Run("wait 4.5", "screen"));
+		Assert.False(M.panel_LastClear.activeSelf);
+	}
+
+	/// <summary>Floor 999, its story seen: its two crazy players fall.</summary>
+	static void Clear_999()
+	{
+		PlayerData.Event_Fin[9] = 1;
+		PlayerData.Save_Fight();
+		Floor(999);
+		Run("wait 1.2", "tap PlayManager Boss_Tip_Clear", "tap PlayManager RealStart");
+		M.Crazy_Player_A.Hit(M.Crazy_Player_A.HP);
+		M.Crazy_Player_B.Hit(M.Crazy_Player_B.HP);
 	}
 }

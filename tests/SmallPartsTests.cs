@@ -15,7 +15,7 @@ public class SmallPartsTests : Game
 	}
 
 	[Fact]
-	public void A_fireball_leaves_its_hit_effect_and_hides_and_effects_reset_their_scale_and_hide_on_Deactive()
+	public void A_fireball_leaves_its_hit_effect_and_hides_and_effects_reset_their_scale_and_hide_at_their_clips_end()
 	{
 		Play_Floor_1();
 		GameObject f = D.effect_FireBall[0];
@@ -29,9 +29,12 @@ public class SmallPartsTests : Game
 		GameObject e = D.effect_Hitted[0];
 		e.SetActive(false);
 		e.transform.localScale = new Vector3(3, 3, 3);
+		Run("wait 0.3");
 		e.SetActive(true);
 		Assert.Equal(1f, e.transform.localScale.x);
-		e.SendMessage("Deactive");
+		Run("wait 0.4");
+		Assert.True(e.activeSelf);
+		Run("wait 0.2");
 		Assert.False(e.activeSelf);
 	}
 

@@ -4,7 +4,7 @@ using Xunit;
 public class StartTests : Game
 {
 	[Fact]
-	public void First_play_shows_the_prologue_then_floor_one_and_a_second_start_the_title_then_the_lobby()
+	public void First_play_shows_the_prologue_then_floor_one_and_later_starts_the_lobby_keeping_a_bought_item()
 	{
 		Engine.LoadScene("00_Dalnenia_Title");
 		Assert.Contains("scene Prolouge", Run("wait 1", "screen"));
@@ -17,11 +17,17 @@ public class StartTests : Game
 		Engine.Reset();
 		PlayerPrefs.Reload();
 		Engine.LoadScene("00_Dalnenia_Title");
-		Assert.Contains("scene Title", Run("wait 1", "screen"));
-		string lobby = Run("tap PlayManager GoToLobby", "wait 2", "screen");
+		string lobby = Run("wait 1", "screen");
 		Assert.Contains("scene Lobby", lobby);
 		Assert.Contains("label_Now_Gold: 1,500", lobby);
 		Assert.Contains("label_Noe_Crystal: 5", lobby);
 		Assert.Contains("Floor_Label: 1F", lobby);
+		Run("tap Lobby_Manager Item_Buy 2", "wait 0.1");
+
+		Engine.Reset();
+		PlayerPrefs.Reload();
+		Engine.LoadScene("00_Dalnenia_Title");
+		Assert.Contains("label_Now_Gold: 500", Run("wait 1", "screen"));
+		Assert.Equal(1, PlayerData.Item_Having[2]);
 	}
 }

@@ -74,6 +74,8 @@ public static class Program
 			output.WriteLine("scene " + Engine.SceneName);
 			foreach (UILabel l in Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<UILabel>()).Where(l => l != null))
 				output.WriteLine(l.name + ": " + l.text);
+			foreach (UISlider s in Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<UISlider>()).Where(s => s != null))
+				output.WriteLine(s.transform.parent.name + "/" + s.name + ": " + s.sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
 			break;
 		case "quit":
 			return false;

@@ -152,14 +152,18 @@ public static class Scenes
 		Fill(d, sizes);
 		foreach (GameObject g in d.mp_Particle) g.AddComponent<GettingEffect>();
 		foreach (GameObject g in d.effect_FireBall) g.AddComponent<FireBall>();
-		RuntimeAnimatorController effect = new RuntimeAnimatorController { name = "effect" };
-		effect.events.Add(("", 0.5f, "Deactive"));
 		foreach (GameObject g in d.effect_Hitted.Concat(d.effect_Die).Concat(d.effect_Attack).Concat(d.effect_Upgrade).Concat(d.effect_Change))
-		{
-			g.AddComponent<Deativation>();
-			g.AddComponent<Animator>().runtimeAnimatorController = effect;
-		}
+			Fades(g, 0.5f);
 		return d;
+	}
+
+	/// <summary>Deativation, and a clip whose end (after that long) sends its Deactive.</summary>
+	static void Fades(GameObject g, float time)
+	{
+		g.AddComponent<Deativation>();
+		RuntimeAnimatorController clip = new RuntimeAnimatorController { name = g.name };
+		clip.events.Add(("", time, "Deactive"));
+		g.AddComponent<Animator>().runtimeAnimatorController = clip;
 	}
 
 	static Enemy[] Enemies(string name, int n, Transform parent)
@@ -320,6 +324,11 @@ public static class Scenes
 		Under(m, "panel_Clear", "Clear_playtime", "Clear_kill_Slime", "Clear_Get_Gold", "Clear_Get_Crystal", "Clear_Bonus_Gold");
 		Under(m, "panel_LastClear", "Last_Playtime_Label", "Last_Hunting_Label", "Last_Boss_Label", "Last_DMG_Label", "Last_Coin_Label");
 		Under(m, "GetCrystal_Panel", "Get_Crystal_label");
+		foreach (GameObject g in new[] { m.Need_Mana, m.Need_CoolTime })
+		{
+			g.AddComponent<UILabel>().text = g.name;
+			Fades(g, 1f);
+		}
 		m.Get_Coin_Label.gameObject.SetActive(false);
 		m.label_Remain_Stage.gameObject.SetActive(false);
 		m.label_Remain_Stage_word.gameObject.SetActive(false);

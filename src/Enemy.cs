@@ -106,12 +106,13 @@ public class Enemy : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The swordsman's blow.
+	/// The swordsman's blow or the wizard's fireball; the damage counts toward All_DMG.
 	/// </summary>
 	public void Hit(float damage)
 	{
 		if(ES == EnemyState.Die || !gameObject.active)	return;
 
+		PlayerData.All_DMG += damage;
 		HP -= damage;
 		Now_Data.Make_OBJ(Now_Data.me.effect_Hitted, ref Now_Data.effect_Hitted_Number, transform.position);
 		if(HP <= 0)	Die();

@@ -90,30 +90,35 @@ public class Player : MonoBehaviour {
 		}
 	}
 
-	/// <summary>
-	/// Follow_Target_Slime becomes the nearest living, active enemy (slime, boss or crazy player),
-	/// or null.
-	/// </summary>
 	public void Finding()
 	{
-		Follow_Target_Slime = null;
-		float nearest = Mathf.Infinity;
-		Find_In(Now_Data.me.Slimes, ref nearest);
-		Find_In(Now_Data.me.Boss_Slimes, ref nearest);
-		Find_In(Now_Data.me.Crazy_Players, ref nearest);
+		Follow_Target_Slime = Nearest(transform.position);
 	}
 
-	void Find_In(Enemy[] enemies, ref float nearest)
+	/// <summary>
+	/// The living, active enemy (slime, boss or crazy player) nearest to the point, or null.
+	/// </summary>
+	public static Enemy Nearest(Vector3 from)
+	{
+		Enemy target = null;
+		float nearest = Mathf.Infinity;
+		Find_In(Now_Data.me.Slimes, from, ref target, ref nearest);
+		Find_In(Now_Data.me.Boss_Slimes, from, ref target, ref nearest);
+		Find_In(Now_Data.me.Crazy_Players, from, ref target, ref nearest);
+		return target;
+	}
+
+	static void Find_In(Enemy[] enemies, Vector3 from, ref Enemy target, ref float nearest)
 	{
 		for(int i = 0; i < enemies.Length; i++)
 		{
 			if(enemies[i].gameObject.active && enemies[i].ES != EnemyState.Die)
 			{
-				float distance = Flat_Distance(transform.position, enemies[i].transform.position);
+				float distance = Flat_Distance(from, enemies[i].transform.position);
 				if(distance < nearest)
 				{
 					nearest = distance;
-					Follow_Target_Slime = enemies[i];
+					target = enemies[i];
 				}
 			}
 		}
@@ -149,7 +154,6 @@ public class Player : MonoBehaviour {
 				float damage = Now_Data.me.Player_attack_DMG;
 				if(Now_Data.me.Attack_Double)	damage *= 2;
 				if(Random.Range(0f, 100f) < Now_Data.me.Player_Critic_Per)	damage *= 2;
-				PlayerData.All_DMG += damage;
 				enemy.Hit(damage);
 			}
 		}

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The wizard. Joystick moves him while PS is Play; the mp that kills bring flies to him. The
-/// animator sits on the sprite child, whose x scale (±2) mirrors him.
+/// The wizard. Joystick moves him while PS is Play; the mp that kills bring flies to him. Standing
+/// in play he charges, which fills his skill buttons. The animator sits on the sprite child, whose
+/// x scale (±2) mirrors him.
 /// </summary>
 public class Player_Magician : MonoBehaviour {
 
@@ -17,15 +18,26 @@ public class Player_Magician : MonoBehaviour {
 	public GameObject Shield_Particle;
 	public GameObject Charging_Particle;
 	public bool Charging;
+	public float blast_Range = 1f;
 
 	/// <summary>
-	/// The in-play skill buttons; Clear empties their mana.
+	/// The in-play skill buttons, one a ready-screen slot; Clear empties their mana.
 	/// </summary>
 	public Skill_Button[] skill_Buttons;
 
 	void Awake()
 	{
 		me = this;
+	}
+
+	// Each button carries its slot's skill; an empty slot (999) hides its button.
+	void Start()
+	{
+		for(int i = 0; i < skill_Buttons.Length; i++)
+		{
+			skill_Buttons[i].Skill_Number = Now_Data.me.Set_Skill_Number[i];
+			skill_Buttons[i].gameObject.SetActive(Now_Data.me.Set_Skill_Number[i] != 999);
+		}
 	}
 
 	void Update()
@@ -36,6 +48,52 @@ public class Player_Magician : MonoBehaviour {
 		if(PS == PlayerState.Normal && (PlayManager.me.GS == GameState.Play || PlayManager.me.GS == GameState.Tutorial))
 		{
 			PS = PlayerState.Play;
+		}
+		// Joystick hides the particle as he starts to walk.
+		Charging = PlayManager.me.GS == GameState.Play && !animator.GetBool("Move");
+		if(Charging)	Charging_Particle.SetActive(true);
+	}
+
+	/// <summary>
+	/// A skill cast from its button: the casting effect at him, then skill 0 makes the heroes fast
+	/// (Player.Skill_Finish ends it) and the others throw a fireball at the enemy nearest to him,
+	/// whose Exit on arrival hurts the enemies around it for the skill's Skill_Value_A.
+	/// </summary>
+	public void Cast(int skill)
+	{
+		Now_Data.Make_OBJ(Now_Data.me.effect_Casting, ref Now_Data.effect_Casting_Number, transform.position);
+		if(skill == 0)
+		{
+			Now_Data.me.Fast = true;
+			return;
+		}
+		Enemy target = Player.Nearest(transform.position);
+		if(target == null)	return;
+
+		// Make_OBJ has moved the counter past the fireball it used.
+		Now_Data.Make_OBJ(Now_Data.me.effect_FireBall, ref Now_Data.effect_FireBall_Number, transform.position);
+		int ball = Now_Data.effect_FireBall_Number - 1;
+		if(ball < 0)	ball = Now_Data.me.effect_FireBall.Length - 1;
+		Now_Data.me.effect_FireBall[ball].GetComponent<FireBall>().Damage = Now_Data.me.Skill_Value_A[skill];
+		Vector3 at = target.transform.position;
+		iTween.MoveTo(Now_Data.me.effect_FireBall[ball], iTween.Hash("x", at.x, "y", at.y, "time", 0.5f, "oncomplete", "Exit"));
+	}
+
+	/// <summary>
+	/// A fireball's hit: every enemy within blast_Range of the point takes the damage.
+	/// </summary>
+	public void Blast(Vector3 at, float damage)
+	{
+		Blast_In(Now_Data.me.Slimes, at, damage);
+		Blast_In(Now_Data.me.Boss_Slimes, at, damage);
+		Blast_In(Now_Data.me.Crazy_Players, at, damage);
+	}
+
+	void Blast_In(Enemy[] enemies, Vector3 at, float damage)
+	{
+		for(int i = 0; i < enemies.Length; i++)
+		{
+			if(Player.Flat_Distance(at, enemies[i].transform.position) <= blast_Range)	enemies[i].Hit(damage);
 		}
 	}
 

@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// A skill's icon. In the lobby a tap opens its popup, or, with Select_OR_Popup set (the buttons
 /// of Skill_select_Popup), chooses the skill for Lobby_Manager.Select_Slot. The wizard's in-play
-/// skill buttons are Skill_Buttons too (ManaEnough, MP_Slider); there Lobby_Manager.me is null and
-/// the lobby parts do nothing.
+/// skill buttons are Skill_Buttons too; there Lobby_Manager.me is null, MP_Slider fills while he
+/// charges, and a tap once it is full (ManaEnough) casts the skill.
 /// </summary>
 public class Skill_Button : MonoBehaviour {
 
@@ -21,6 +21,14 @@ public class Skill_Button : MonoBehaviour {
 			Icon_Update();
 	}
 
+	void Update ()
+	{
+		if(Lobby_Manager.me != null || ManaEnough || !Player_Magician.me.Charging)	return;
+
+		MP_Slider.sliderValue = Mathf.Min(1, MP_Slider.sliderValue + Time.deltaTime / GameData.Skill_Charge_Time(Skill_Number, Now_Data.me.MPcost_Buff));
+		ManaEnough = MP_Slider.sliderValue >= 1;
+	}
+
 	public void Icon_Update ()
 	{
 		Lock.SetActive(PlayerData.Skill_LV[1 , Skill_Number] == 0);
@@ -28,7 +36,12 @@ public class Skill_Button : MonoBehaviour {
 
 	public void OnClick ()
 	{
-		if(Lobby_Manager.me == null || Lobby_Manager.me.GS != GameState.Play)
+		if(Lobby_Manager.me == null)
+		{
+			Cast();
+			return;
+		}
+		if(Lobby_Manager.me.GS != GameState.Play)
 			return;
 
 		if(! Select_OR_Popup)
@@ -49,5 +62,29 @@ public class Skill_Button : MonoBehaviour {
 			Lobby_Manager.me.UI_Number = 10;
 			PlayerData.Save_Skill();
 		}
+	}
+
+	/// <summary>
+	/// An in-play tap: refused without mana (Need_Mana) or while the skill still runs
+	/// (Need_CoolTime); else the button empties and the skill runs for its Skill_Value_B, 30%
+	/// shorter under item 6 (Cooltime_Buff), until Buff_Time_Update ends it.
+	/// </summary>
+	void Cast ()
+	{
+		PlayManager play = PlayManager.me;
+		if(play.GS != GameState.Play)	return;
+		if(!ManaEnough || play.Skill_Checker[Skill_Number])
+		{
+			SoundManager.me.Warning();
+			GameObject refusal = ManaEnough ? play.Need_CoolTime : play.Need_Mana;
+			refusal.SetActive(false);
+			refusal.SetActive(true);
+			return;
+		}
+		ManaEnough = false;
+		MP_Slider.sliderValue = 0;
+		play.Skill_Checker[Skill_Number] = true;
+		play.Skill_Time[Skill_Number] = Now_Data.me.Skill_Value_B[Skill_Number] * (Now_Data.me.Cooltime_Buff ? 0.7f : 1f);
+		Player_Magician.me.Cast(Skill_Number);
 	}
 }

@@ -49,8 +49,8 @@ public class Player_Magician : MonoBehaviour {
 		{
 			PS = PlayerState.Play;
 		}
-		// Joystick hides the particle as he starts to walk.
-		Charging = PlayManager.me.GS == GameState.Play && !animator.GetBool("Move");
+		// Not in a demo, as the swordsman's auto-play; Joystick hides the particle as he starts to walk.
+		Charging = PlayManager.me.GS == GameState.Play && !PlayManager.me.Demo && !animator.GetBool("Move");
 		if(Charging)	Charging_Particle.SetActive(true);
 	}
 

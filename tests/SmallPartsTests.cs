@@ -26,7 +26,7 @@ public class SmallPartsTests : Game
 		GameObject hit = Assert.Single(D.effect_FireBall_Get, g => g.activeSelf);
 		Assert.Equal(1.5f, hit.transform.position.x);
 
-		GameObject e = D.effect_Hitted[0];
+		GameObject e = D.effect_Change[0];
 		e.SetActive(false);
 		e.transform.localScale = new Vector3(3, 3, 3);
 		Run("wait 0.3");

@@ -136,12 +136,9 @@ public class Enemy : MonoBehaviour {
 		PlayManager.me.CoinGet(GameData.Slime_Gold(stage));
 		Now_Data.Make_OBJ(Now_Data.me.effect_Die, ref Now_Data.effect_Die_Number, transform.position);
 
-		// Make_OBJ has moved the counter past the particle it used.
-		Now_Data.Make_OBJ(Now_Data.me.mp_Particle, ref Now_Data.mp_Particle_Number, transform.position);
-		int particle = Now_Data.mp_Particle_Number - 1;
-		if(particle < 0)	particle = Now_Data.me.mp_Particle.Length - 1;
+		GameObject particle = Now_Data.Make_OBJ(Now_Data.me.mp_Particle, ref Now_Data.mp_Particle_Number, transform.position);
 		Vector3 wizard = Player_Magician.me.transform.position;
-		iTween.MoveTo(Now_Data.me.mp_Particle[particle], iTween.Hash("x", wizard.x, "y", wizard.y, "time", 0.5f, "oncomplete", "Exit"));
+		iTween.MoveTo(particle, iTween.Hash("x", wizard.x, "y", wizard.y, "time", 0.5f, "oncomplete", "Exit"));
 
 		// Items[k] is an item of ItemGet's kind k.
 		if(Random.Range(0, 100) < GameData.Item_Drop_Percent)

@@ -259,19 +259,22 @@ public class Now_Data : MonoBehaviour {
 	/// <summary>
 	/// Reuses pooled objects in a ring: the one at index B is turned off, moved to C and turned on
 	/// again, which restarts its OnEnable logic. B wraps to 0 both before and after, so a count
-	/// left out of range by a shorter array is pulled back. An empty array throws.
+	/// left out of range by a shorter array is pulled back. An empty array throws. Returns the
+	/// object it used.
 	/// </summary>
-	public static void Make_OBJ(GameObject[] A, ref int B, Vector3 C)
+	public static GameObject Make_OBJ(GameObject[] A, ref int B, Vector3 C)
 	{
 		if(B >=A.Length)
 			B =0;
 		
+		GameObject made = A[B];
 		A[B].SetActive(false);
 		A[B].transform.position = C;
 		A[B].SetActive(true);
 		B++;
 		if(B >=A.Length)
 			B =0;
+		return made;
 	}
 	/// <summary>
 	/// Same ring reuse for enemies, but B is not checked before use, so it must already be below

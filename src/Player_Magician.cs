@@ -70,13 +70,10 @@ public class Player_Magician : MonoBehaviour {
 		Enemy target = Player.Nearest(transform.position);
 		if(target == null)	return;
 
-		// Make_OBJ has moved the counter past the fireball it used.
-		Now_Data.Make_OBJ(Now_Data.me.effect_FireBall, ref Now_Data.effect_FireBall_Number, transform.position);
-		int ball = Now_Data.effect_FireBall_Number - 1;
-		if(ball < 0)	ball = Now_Data.me.effect_FireBall.Length - 1;
-		Now_Data.me.effect_FireBall[ball].GetComponent<FireBall>().Damage = Now_Data.me.Skill_Value_A[skill];
+		GameObject ball = Now_Data.Make_OBJ(Now_Data.me.effect_FireBall, ref Now_Data.effect_FireBall_Number, transform.position);
+		ball.GetComponent<FireBall>().Damage = Now_Data.me.Skill_Value_A[skill];
 		Vector3 at = target.transform.position;
-		iTween.MoveTo(Now_Data.me.effect_FireBall[ball], iTween.Hash("x", at.x, "y", at.y, "time", 0.5f, "oncomplete", "Exit"));
+		iTween.MoveTo(ball, iTween.Hash("x", at.x, "y", at.y, "time", 0.5f, "oncomplete", "Exit"));
 	}
 
 	/// <summary>

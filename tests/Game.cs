@@ -32,6 +32,16 @@ public abstract class Game : IDisposable
 		return output.ToString();
 	}
 
+	/// <summary>Runs commands and returns what the game and its stand-ins said on the console.</summary>
+	protected static string Said(params string[] commands)
+	{
+		TextWriter old = Console.Out;
+		StringWriter said = new StringWriter();
+		Console.SetOut(said);
+		try { Run(commands); } finally { Console.SetOut(old); }
+		return said.ToString();
+	}
+
 	/// <summary>A player who has played before: saved data with FirstPlay set.</summary>
 	protected static void Played()
 	{

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -17,16 +16,6 @@ public class LobbyTests : Game
 		PlayerData.Save(); PlayerData.Save_Fight(); PlayerData.Save_Item(); PlayerData.Save_Status(); PlayerData.Save_Option();
 		Engine.LoadScene("Lobby");
 		return Run("wait 0.1", "screen");
-	}
-
-	/// <summary>Runs commands and returns what the game and its stand-ins said on the console.</summary>
-	static string Said(params string[] commands)
-	{
-		TextWriter old = Console.Out;
-		StringWriter said = new StringWriter();
-		Console.SetOut(said);
-		try { Run(commands); } finally { Console.SetOut(old); }
-		return said.ToString();
 	}
 
 	[Fact]

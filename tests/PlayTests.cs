@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,16 +7,6 @@ public class PlayTests : Game
 	public PlayTests() { Played(); }
 	static PlayManager M { get { return PlayManager.me; } }
 	static Now_Data D { get { return Now_Data.me; } }
-
-	/// <summary>Runs the commands with the console caught, for the service stand-ins' lines.</summary>
-	static string Console_Of(params string[] commands)
-	{
-		TextWriter was = Console.Out;
-		StringWriter o = new StringWriter();
-		Console.SetOut(o);
-		try { Run(commands); } finally { Console.SetOut(was); }
-		return o.ToString();
-	}
 
 	/// <summary>Saved owned items, then the floor loaded as a run starts it.</summary>
 	static void Floor(int stage, params int[] items)
@@ -166,7 +154,7 @@ public class PlayTests : Game
 		D.total_Kill = 30;
 		Run("tap PlayManager GameOver", "wait 0.1");
 		Assert.True(M.GS == GameState.End && M.panel_GameOver.activeSelf);
-		string c = Console_Of("tap PlayManager Replay", "wait 8");
+		string c = Said("tap PlayManager Replay", "wait 8");
 		Assert.Contains("UM_GameService: ReportScore 12", c);
 		Assert.Contains("UM_Ad: Post_AD", c);
 		string s = Run("screen");
@@ -181,8 +169,8 @@ public class PlayTests : Game
 		Assert.Equal(new[] { 12, 1100, 30, 2600, 0 }, new[] { PlayerPrefs.GetInt("Best_Stage"), PlayerPrefs.GetInt("Best_Gold"),
 			PlayerPrefs.GetInt("Best_Kill"), PlayerPrefs.GetInt("Now_Gold"), PlayerData.GoldBonus1F ? 1 : 0 });
 
-		Assert.Contains("UM_GameService: Show_Board", Console_Of("tap PlayManager Rank_Check", "wait 0.6"));
-		Assert.Contains("UM_Social: ScreenshotToFacebook", Console_Of("tap PlayManager Share_to_Facebook", "wait 1.6"));
+		Assert.Contains("UM_GameService: Show_Board", Said("tap PlayManager Rank_Check", "wait 0.6"));
+		Assert.Contains("UM_Social: ScreenshotToFacebook", Said("tap PlayManager Share_to_Facebook", "wait 1.6"));
 		Assert.Equal(3180, PlayerPrefs.GetInt("Now_Gold"));
 		Assert.Equal("0", M.label_BonusGold.text);
 		Assert.Equal("1,680", M.label_final_Gold.text);
@@ -200,7 +188,7 @@ public class PlayTests : Game
 		Floor(2);
 		Run("wait 0.5", "tap PlayManager RealStart");
 		D.get_Coin = 200;
-		string c = Console_Of("tap PlayManager GameOver", "wait 8");
+		string c = Said("tap PlayManager GameOver", "wait 8");
 		Assert.DoesNotContain("Post_AD", c);
 		Assert.True(M.panel_Event_B.activeSelf);
 		Run("tap PlayManager GoToEvent_B");
@@ -210,12 +198,12 @@ public class PlayTests : Game
 		Assert.Equal(0, PlayerPrefs.GetInt("Event_B"));
 
 		Assert.Equal(1700, PlayerData.Now_Gold);
-		Assert.Contains("Advertisement: Show", Console_Of("tap PlayManager Get_BonusCoin", "wait 1"));
+		Assert.Contains("Advertisement: Show", Said("tap PlayManager Get_BonusCoin", "wait 1"));
 		Assert.Equal(GameState.End_Possible, M.GS);
 		Assert.Equal("0", M.label_BonusGold.text);
 		Assert.Equal("300", M.label_final_Gold.text);
 		Assert.Equal(1800, PlayerData.Now_Gold);
-		Assert.Contains("OpenURL https://game.nanoo.so/dungeon999f", Console_Of("tap PlayManager Go_To_Community"));
+		Assert.Contains("OpenURL https://game.nanoo.so/dungeon999f", Said("tap PlayManager Go_To_Community"));
 
 		Run("tap PlayManager GoToVill", "wait 1.6");
 		Assert.Contains("label_Now_Gold: 1,800", Run("screen"));

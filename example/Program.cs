@@ -76,6 +76,8 @@ public static class Program
 				output.WriteLine(l.name + ": " + l.text);
 			foreach (UISlider s in Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<UISlider>()).Where(s => s != null))
 				output.WriteLine(s.transform.parent.name + "/" + s.name + ": " + s.sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
+			foreach (GameObject hero in new[] { "Player", "Player_Magician" }.Select(Engine.Find).Where(o => o != null))
+				output.WriteLine(hero.name + " at " + hero.transform.position.x.ToString("0.00", CultureInfo.InvariantCulture) + "," + hero.transform.position.y.ToString("0.00", CultureInfo.InvariantCulture));
 			break;
 		case "quit":
 			return false;

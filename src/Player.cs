@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// The swordsman. Joystick moves him while PS is Play; under auto-play he walks to the nearest
@@ -102,24 +103,29 @@ public class Player : MonoBehaviour {
 	{
 		Enemy target = null;
 		float nearest = Mathf.Infinity;
-		Find_In(Now_Data.me.Slimes, from, ref target, ref nearest);
-		Find_In(Now_Data.me.Boss_Slimes, from, ref target, ref nearest);
-		Find_In(Now_Data.me.Crazy_Players, from, ref target, ref nearest);
+		foreach(Enemy enemy in Living())
+		{
+			float distance = Flat_Distance(from, enemy.transform.position);
+			if(distance < nearest)
+			{
+				nearest = distance;
+				target = enemy;
+			}
+		}
 		return target;
 	}
 
-	static void Find_In(Enemy[] enemies, Vector3 from, ref Enemy target, ref float nearest)
+	/// <summary>
+	/// The living, active enemies of the three pools (slimes, bosses, crazy players), each checked
+	/// as it is reached.
+	/// </summary>
+	public static IEnumerable<Enemy> Living()
 	{
-		for(int i = 0; i < enemies.Length; i++)
+		foreach(Enemy[] enemies in new Enemy[][] { Now_Data.me.Slimes, Now_Data.me.Boss_Slimes, Now_Data.me.Crazy_Players })
 		{
-			if(enemies[i].gameObject.active && enemies[i].ES != EnemyState.Die)
+			for(int i = 0; i < enemies.Length; i++)
 			{
-				float distance = Flat_Distance(from, enemies[i].transform.position);
-				if(distance < nearest)
-				{
-					nearest = distance;
-					target = enemies[i];
-				}
+				if(enemies[i].gameObject.active && enemies[i].ES != EnemyState.Die)	yield return enemies[i];
 			}
 		}
 	}
@@ -135,18 +141,8 @@ public class Player : MonoBehaviour {
 		animator.SetTrigger("Attack_A");
 		SoundManager.me.Attack_A();
 		Now_Data.Make_OBJ(Now_Data.me.effect_Attack, ref Now_Data.effect_Attack_Number, transform.position);
-		Hit_In(Now_Data.me.Slimes);
-		Hit_In(Now_Data.me.Boss_Slimes);
-		Hit_In(Now_Data.me.Crazy_Players);
-	}
-
-	void Hit_In(Enemy[] enemies)
-	{
-		for(int i = 0; i < enemies.Length; i++)
+		foreach(Enemy enemy in Living())
 		{
-			Enemy enemy = enemies[i];
-			if(!enemy.gameObject.active || enemy.ES == EnemyState.Die)	continue;
-
 			Vector3 position = enemy.transform.position;
 			bool in_Front = direction == CH_Direction.Right ? position.x >= transform.position.x : position.x <= transform.position.x;
 			if(in_Front && Flat_Distance(transform.position, position) <= attack_Range)

@@ -81,16 +81,9 @@ public class Player_Magician : MonoBehaviour {
 	/// </summary>
 	public void Blast(Vector3 at, float damage)
 	{
-		Blast_In(Now_Data.me.Slimes, at, damage);
-		Blast_In(Now_Data.me.Boss_Slimes, at, damage);
-		Blast_In(Now_Data.me.Crazy_Players, at, damage);
-	}
-
-	void Blast_In(Enemy[] enemies, Vector3 at, float damage)
-	{
-		for(int i = 0; i < enemies.Length; i++)
+		foreach(Enemy enemy in Player.Living())
 		{
-			if(Player.Flat_Distance(at, enemies[i].transform.position) <= blast_Range)	enemies[i].Hit(damage);
+			if(Player.Flat_Distance(at, enemy.transform.position) <= blast_Range)	enemy.Hit(damage);
 		}
 	}
 

@@ -160,9 +160,9 @@ public class Enemy : MonoBehaviour {
 		else if(CrazyPlayer)
 		{
 			bool last = true;
-			for(int i = 0; i < Now_Data.me.Crazy_Players.Length; i++)
+			foreach(Enemy enemy in Player.Living())
 			{
-				if(Now_Data.me.Crazy_Players[i].gameObject.active && Now_Data.me.Crazy_Players[i].ES != EnemyState.Die)	last = false;
+				if(enemy.CrazyPlayer)	last = false;
 			}
 			if(last)	PlayManager.me.Clear();
 		}

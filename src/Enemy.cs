@@ -43,7 +43,7 @@ public class Enemy : MonoBehaviour {
 	{
 		if(PlayManager.me.GS != GameState.Play || ES != EnemyState.Move)	return;
 
-		// Boss_Making may hand over one past the last point, so the number wraps here.
+		// Stage_slime_Setting may hand a crazy player one past the last point, so the number wraps here.
 		Transform[] points = PlayManager.me.Stages[Now_Data.me.stage_LV].Monster_Regen;
 		waypoint_Number %= points.Length;
 		Vector3 goal = points[waypoint_Number].position;

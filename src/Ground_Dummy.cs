@@ -12,7 +12,7 @@ public class Ground_Dummy : MonoBehaviour {
 
 	public void OnEnable(){
 		transform.localPosition = BasicPosition;
-		iTween.Stop();
+		iTween.Stop(gameObject);
 		iTween.ColorTo(gameObject,iTween.Hash("a",1.0f,"time",0.1f,"easetype", "easeInBack"));
 	}
 

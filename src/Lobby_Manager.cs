@@ -434,7 +434,7 @@ public class Lobby_Manager : MonoBehaviour {
 		// hundred-millions). Only one carry is applied here, which suffices because 10,000 cannot
 		// cross the threshold twice.
 		PlayerData.Now_Gold += 10000;
-		if(PlayerData.Now_Gold > 100000000)
+		if(PlayerData.Now_Gold >= 100000000)
 		{
 			PlayerData.Now_Gold %= 100000000;
 			PlayerData.Now_Gold_UK++;
@@ -457,7 +457,7 @@ public class Lobby_Manager : MonoBehaviour {
 
 		SoundManager.me.GetCoins();
 		PlayerData.Now_Gold += 10000;
-		if(PlayerData.Now_Gold > 100000000)
+		if(PlayerData.Now_Gold >= 100000000)
 		{
 			PlayerData.Now_Gold %= 100000000;
 			PlayerData.Now_Gold_UK++;
@@ -493,7 +493,7 @@ public class Lobby_Manager : MonoBehaviour {
 		yield return new WaitForSeconds(1);
 		SoundManager.me.GetCoins();
 		PlayerData.Now_Gold += 10000;
-		if(PlayerData.Now_Gold > 100000000)
+		if(PlayerData.Now_Gold >= 100000000)
 		{
 			PlayerData.Now_Gold %= 100000000;
 			PlayerData.Now_Gold_UK++;
@@ -619,7 +619,7 @@ public class Lobby_Manager : MonoBehaviour {
 	{
 		SoundManager.me.GetCoins();
 		PlayerData.Now_Gold += Now_Data.me.get_Coin;
-		if(PlayerData.Now_Gold > 100000000)
+		if(PlayerData.Now_Gold >= 100000000)
 		{
 			PlayerData.Now_Gold %= 100000000;
 			PlayerData.Now_Gold_UK++;
@@ -1517,7 +1517,7 @@ public class Lobby_Manager : MonoBehaviour {
 		else
 			PlayerData.Now_Gold += GameData.Gold_Option[select_Gold]*10;
 		
-		if(PlayerData.Now_Gold > 100000000)
+		if(PlayerData.Now_Gold >= 100000000)
 		{
 			PlayerData.Now_Gold %= 100000000;
 			PlayerData.Now_Gold_UK++;
@@ -1942,7 +1942,7 @@ public class Lobby_Manager : MonoBehaviour {
 	{
 		SoundManager.me.Click();
 		popup_NotYet.SetActive(false);
-		UI_Number = 2;
+		UI_Number = 1;
 	}
 	
 	public void NotYet_Close()

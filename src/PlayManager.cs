@@ -927,7 +927,7 @@ public class PlayManager : MonoBehaviour
 
     /// <summary>
     /// The move to End blocks a second tap while the ad plays. Get_AD_Call restores End_Possible.
-    /// If no ad is ready, the state stays End.
+    /// If no ad is ready, End_Possible is restored at once.
     /// </summary>
     public IEnumerator Get_BonusCoin()
     {
@@ -941,6 +941,10 @@ public class PlayManager : MonoBehaviour
                 Advertisement.Show(null, null);
                 yield return new WaitForSeconds(0.3f);
                 Get_AD_Call();
+            }
+            else
+            {
+                GS = GameState.End_Possible;
             }
         }
     }

@@ -1,5 +1,8 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): an ad is ready only after Initialize, and
 // showing one only says so on the console. No ad network is reached.
+// A test may take an ad away (initialized) to play the not-ready case.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("tests")]
+
 namespace UnityEngine.Advertisements
 {
 	public class ShowOptions

@@ -198,6 +198,10 @@ public class PlayTests : Game
 		Assert.Equal(0, PlayerPrefs.GetInt("Event_B"));
 
 		Assert.Equal(1700, PlayerData.Now_Gold);
+		UnityEngine.Advertisements.Advertisement.initialized = false;
+		Assert.DoesNotContain("Advertisement: Show", Said("tap PlayManager Get_BonusCoin", "wait 1"));
+		Assert.Equal(GameState.End_Possible, M.GS);
+		UnityEngine.Advertisements.Advertisement.initialized = true;
 		Assert.Contains("Advertisement: Show", Said("tap PlayManager Get_BonusCoin", "wait 1"));
 		Assert.Equal(GameState.End_Possible, M.GS);
 		Assert.Equal("0", M.label_BonusGold.text);

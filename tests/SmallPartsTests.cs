@@ -78,6 +78,10 @@ public class SmallPartsTests : Game
 		Run("wait 1.2");
 		Assert.False(dummy.activeSelf);
 		Assert.Equal(-6f, dummy.transform.position.y, 3);
+		iTween.MoveBy(Player.me.gameObject, iTween.Hash("x", 1f, "time", 0.5f));
+		dummy.SetActive(true);
+		Run("wait 0.6");
+		Assert.Equal(3f, Player.me.transform.position.x, 3);
 	}
 
 	[Fact]

@@ -314,8 +314,7 @@ public class Ground : MonoBehaviour
 	{
 		int Waypoint_Number = Random.Range(0, Monster_Regen.Length);
 		Now_Data.me.Boss_Slimes[Now_Data.me.Boss_Slimes_Number].Slime_Number = Now_Data.me.boss_Number;
-		Now_Data.me.Boss_Slimes[Now_Data.me.Boss_Slimes_Number].waypoint_Number = Waypoint_Number + 1;
-		if(Now_Data.me.Boss_Slimes[Now_Data.me.Boss_Slimes_Number].waypoint_Number >= Monster_Regen.Length)	Now_Data.me.Boss_Slimes[Now_Data.me.Boss_Slimes_Number].waypoint_Number = 0;
+		Now_Data.me.Boss_Slimes[Now_Data.me.Boss_Slimes_Number].waypoint_Number = (Waypoint_Number + 1) % Monster_Regen.Length;
 		
 		Now_Data.Make_OBJ(Now_Data.me.Boss_Slimes, ref Now_Data.me.Boss_Slimes_Number, Monster_Regen[Waypoint_Number].position);
 

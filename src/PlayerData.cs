@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Saved player progress, currency, options and statistics, kept in PlayerPrefs under one key per

@@ -334,9 +334,3 @@ namespace UnityEngine
 
 	public class WaitForEndOfFrame { }
 }
-
-namespace UnityEngine.UI
-{
-	// Named by two `using` lines; nothing in it is used.
-	internal class Unused { }
-}

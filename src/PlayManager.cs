@@ -935,9 +935,9 @@ public class PlayManager : MonoBehaviour
             SoundManager.me.Click_2();
             GS = GameState.End;
             label_BonusGold.text = string.Format("{0:N0}", Now_Data.me.Bonus_Coin);
-            if (Advertisement.isReady(null))
+            if (Advertisement.isReady())
             {
-                Advertisement.Show(null, null);
+                Advertisement.Show();
                 yield return new WaitForSeconds(0.3f);
                 Get_AD_Call();
             }

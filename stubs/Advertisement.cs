@@ -5,10 +5,6 @@
 
 namespace UnityEngine.Advertisements
 {
-	public class ShowOptions
-	{
-	}
-
 	public static class Advertisement
 	{
 		internal static bool initialized;
@@ -18,12 +14,12 @@ namespace UnityEngine.Advertisements
 			initialized = true;
 		}
 
-		public static bool isReady(string zoneId = null)
+		public static bool isReady()
 		{
 			return initialized;
 		}
 
-		public static void Show(string zoneId = null, ShowOptions options = null)
+		public static void Show()
 		{
 			Debug.Log("Advertisement: Show");
 		}

@@ -257,36 +257,36 @@ public class Now_Data : MonoBehaviour {
 	public GameObject Click_EF;
 	
 	/// <summary>
-	/// Reuses pooled objects in a ring: the one at index B is turned off, moved to C and turned on
-	/// again, which restarts its OnEnable logic. B wraps to 0 both before and after, so a count
-	/// left out of range by a shorter array is pulled back. An empty array throws. Returns the
-	/// object it used.
+	/// Reuses pooled objects in a ring: the one at index number is turned off, moved to position
+	/// and turned on again, which restarts its OnEnable logic. number wraps to 0 both before and
+	/// after, so a count left out of range by a shorter array is pulled back. An empty array
+	/// throws. Returns the object it used.
 	/// </summary>
-	public static GameObject Make_OBJ(GameObject[] A, ref int B, Vector3 C)
+	public static GameObject Make_OBJ(GameObject[] pool, ref int number, Vector3 position)
 	{
-		if(B >=A.Length)
-			B =0;
+		if(number >=pool.Length)
+			number =0;
 		
-		GameObject made = A[B];
-		A[B].SetActive(false);
-		A[B].transform.position = C;
-		A[B].SetActive(true);
-		B++;
-		if(B >=A.Length)
-			B =0;
+		GameObject made = pool[number];
+		pool[number].SetActive(false);
+		pool[number].transform.position = position;
+		pool[number].SetActive(true);
+		number++;
+		if(number >=pool.Length)
+			number =0;
 		return made;
 	}
 	/// <summary>
-	/// Same ring reuse for enemies, but B is not checked before use, so it must already be below
-	/// A.Length.
+	/// Same ring reuse for enemies, but number is not checked before use, so it must already be
+	/// below pool.Length.
 	/// </summary>
-	public static void Make_OBJ(Enemy[] A, ref int B, Vector3 C)
+	public static void Make_OBJ(Enemy[] pool, ref int number, Vector3 position)
 	{
-		A[B].gameObject.SetActive(false);
-		A[B].gameObject.transform.position = C;
-		A[B].gameObject.SetActive(true);
-		B++;
-		if(B >=A.Length)
-			B =0;
+		pool[number].gameObject.SetActive(false);
+		pool[number].gameObject.transform.position = position;
+		pool[number].gameObject.SetActive(true);
+		number++;
+		if(number >=pool.Length)
+			number =0;
 	}
 }

@@ -10,7 +10,7 @@ public class Ground : MonoBehaviour
 	/// <summary>
 	/// Toggles between patterns B and A on each pick while Monster_Lv is below 1.
 	/// </summary>
-	int R;
+	int pattern_Turn;
 
 	public int generate_count;
 	public float regen_Time;
@@ -28,9 +28,9 @@ public class Ground : MonoBehaviour
 	{
 		// Background by level within each block of 100: 215 gives 14/10 = 1, 199 gives 9, 101
 		// clamps to 0, and multiples of 100 use 9, so BG_Type needs ten entries.
-		int Temp_A = stage_Lv % 100 - 1;
-		if(Temp_A <= 0)	Temp_A = 1;
-		int BG_Type_Number = Temp_A / 10;
+		int level_In_Block = stage_Lv % 100 - 1;
+		if(level_In_Block <= 0)	level_In_Block = 1;
+		int BG_Type_Number = level_In_Block / 10;
 		if(stage_Lv % 100 == 0)	BG_Type_Number = 9;
 		for(int count = 0; count < BG_Type.Length; count++)
 		{
@@ -107,14 +107,14 @@ public class Ground : MonoBehaviour
 				{
 					if(Now_Data.me.Monster_Lv < 1)
 					{
-						if(R == 0)
+						if(pattern_Turn == 0)
 						{
-							R = 1;
+							pattern_Turn = 1;
 							StartCoroutine ("Making_Slime_B");
 						}
 						else
 						{
-							R = 0;
+							pattern_Turn = 0;
 							StartCoroutine ("Making_Slime_A");
 						}
 					}

@@ -216,35 +216,35 @@ public class Lobby_Manager : MonoBehaviour {
 				// only offers the exit dialog when none is open.
 				case 0:
 					
-					bool a = false;
+					bool popup_Open = false;
 					
 					for(int i = 0 ; i < popup_PowerUpgrade.Length ; i++)
 					{
 						if(popup_PowerUpgrade[i].gameObject.active)
-							a = true;
+							popup_Open = true;
 					}
 					for(int i = 0 ; i < popup_HpUpgrade.Length ; i++)
 					{
 						if(popup_HpUpgrade[i].gameObject.active)
-							a = true;
+							popup_Open = true;
 					}
 					for(int i = 0 ; i < popup_CriticUpgrade.Length ; i++)
 					{
 						if(popup_CriticUpgrade[i].gameObject.active)
-							a = true;
+							popup_Open = true;
 					}
 					for(int i = 0 ; i < Skill_Popup.Length ; i ++)
 					{
 						if(Skill_Popup[i].gameObject.active)
-							a = true;
+							popup_Open = true;
 					}
 					for(int i = 0 ; i < item_Popup.Length ; i ++)
 					{
 						if(item_Popup[i].gameObject.active)
-							a = true;
+							popup_Open = true;
 					}
 
-					if(! a)
+					if(! popup_Open)
 						Exit_Open();
 					else
 						StartCoroutine("Close_Popup");

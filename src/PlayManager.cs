@@ -1618,18 +1618,18 @@ public class PlayManager : MonoBehaviour
 
         // Boss_Slimes_Number is the next pool slot, so the boss just spawned is the one before it.
         // Slot 0 wraps to the last entry.
-        int A = Now_Data.me.Boss_Slimes_Number - 1;
-        if (A < 0)
+        int boss_Slot = Now_Data.me.Boss_Slimes_Number - 1;
+        if (boss_Slot < 0)
         {
-            A = Now_Data.me.Boss_Slimes.Length - 1;
+            boss_Slot = Now_Data.me.Boss_Slimes.Length - 1;
         }
 
-        Player.me.LookatTarget(Now_Data.me.Boss_Slimes[A].gameObject.transform);
+        Player.me.LookatTarget(Now_Data.me.Boss_Slimes[boss_Slot].gameObject.transform);
         Player.me.Malpung_Exmark.SetActive(false);
         Player.me.Malpung_Exmark.SetActive(true);
         Player.me.animator.SetTrigger("Jump");
 
-        Player_Magician.me.LookatTarget(Now_Data.me.Boss_Slimes[A].gameObject.transform);
+        Player_Magician.me.LookatTarget(Now_Data.me.Boss_Slimes[boss_Slot].gameObject.transform);
         Player_Magician.me.Malpung_Exmark.SetActive(false);
         Player_Magician.me.Malpung_Exmark.SetActive(true);
         Player_Magician.me.animator.SetTrigger("Jump");

@@ -238,17 +238,6 @@ public class PlayManager : MonoBehaviour
         Stages[Now_Data.me.stage_LV].Map_Setting();
         Stages[Now_Data.me.stage_LV - 1].Map_Setting();
 
-        int Temp_BG_Count = Now_Data.me.stage_LV % 100;
-        if (Temp_BG_Count == 0)
-        {
-            Temp_BG_Count = 1;
-        }
-        int Temp_BG_Color = Temp_BG_Count / 10;
-        if (Temp_BG_Color == 0)
-        {
-            Temp_BG_Color = 1;
-        }
-
 
         // Backgrounds rise 15 units per floor within each block of 100 floors, so floor 204 puts
         // Background[0] at y=60. Background[1] normally sits 1500 units below it.
